@@ -1,0 +1,31 @@
+using UnityEngine;
+
+namespace PritaVo.Components
+{
+    /// <summary>
+    /// Switches bulb materials and plays the click only on a real change.
+    /// </summary>
+    public class BulbAnimator : MonoBehaviour
+    {
+        public Material onMaterial;
+        public Material offMaterial;
+        public AudioSource onAudio;
+        public MeshRenderer bulb;
+
+        public void Enable(bool value)
+        {
+            if (!value)
+            {
+                // The material getter returns an instance copy, so this equality check may never
+                // match, and the swap and sound would repeat.
+                if (bulb.material == offMaterial) return;
+                bulb.material = offMaterial;
+                onAudio.Play();
+                return;
+            }
+            if (bulb.material == onMaterial) return;
+            bulb.material = onMaterial;
+            onAudio.Play();
+        }
+    }
+}

@@ -1,0 +1,43 @@
+using PritaVo.Common;
+using UnityEngine;
+
+namespace PritaVo.Components.Displays
+{
+    /// <summary>
+    /// Shows a time as four digits, each a separate digit display.
+    /// </summary>
+    public class DigitalClock : Display<SimpleTime>
+    {
+        [SerializeField]
+        private Display<int> firstHourDigit;
+
+        [SerializeField]
+        private Display<int> secondHourDigit;
+
+        [SerializeField]
+        private Display<int> firstMinuteDigit;
+
+        [SerializeField]
+        private Display<int> secondMinuteDigit;
+
+        public override void Clear()
+        {
+            firstHourDigit.Clear();
+            secondHourDigit.Clear();
+
+            firstMinuteDigit.Clear();
+            secondMinuteDigit.Clear();
+        }
+
+        public override void Set(SimpleTime value)
+        {
+            // The first display takes the ones digit and the second the tens, e.g. 14 gives 4 and
+            // 1.
+            firstHourDigit.Set(value.Hours % 10);
+            secondHourDigit.Set(value.Hours / 10);
+
+            firstMinuteDigit.Set(value.Minutes % 10);
+            secondMinuteDigit.Set(value.Minutes / 10);
+        }
+    }
+}

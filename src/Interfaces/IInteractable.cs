@@ -1,0 +1,10 @@
+namespace PritaVo.Interfaces
+{
+    public interface IInteractable
+    {
+        /// <summary>
+        /// buttonDown tells press from release.
+        /// </summary>
+        void Interact(bool buttonDown);
+    }
+}

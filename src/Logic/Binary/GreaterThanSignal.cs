@@ -1,0 +1,32 @@
+using UnityEngine;
+
+namespace PritaVo.Logic.Binary
+{
+    /// <summary>
+    /// Strictly greater: a value equal to the threshold gives false.
+    /// </summary>
+    public class GreaterThanSignal : BinarySignal
+    {
+        [SerializeField]
+        private Signal<int> signal;
+        
+        [SerializeField]
+        private int threshold;
+        
+        private void OnEnable()
+        {
+            signal.OnChanged += OnSignalChanged;
+            OnSignalChanged();
+        }
+        
+        private void OnDisable()
+        {
+            signal.OnChanged -= OnSignalChanged;
+        }
+        
+        private void OnSignalChanged()
+        {
+            Set(signal.Value > threshold);
+        }
+    }
+}
