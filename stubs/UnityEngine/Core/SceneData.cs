@@ -1,0 +1,11 @@
+// Stand-in's own record of a scene behind Unity's Scene handle.
+namespace UnityEngine
+{
+    internal sealed class SceneData
+    {
+        internal string Name;
+        internal int BuildIndex;
+        internal bool Loaded;
+        internal bool Woken;
+    }
+}

@@ -1,0 +1,9 @@
+// Stand-in for Unity's UnityEngine.Renderer: keeps the material assigned and gives it back, as
+// nothing is drawn.
+namespace UnityEngine
+{
+    public class Renderer : Component
+    {
+        public Material material { get; set; }
+    }
+}
