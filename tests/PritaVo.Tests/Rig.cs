@@ -1,5 +1,7 @@
 using System;
+using PritaVo.Common;
 using PritaVo.Components;
+using PritaVo.Components.Displays;
 using PritaVo.Player;
 using Sapo.DI.Runtime;
 using UnityEngine;
@@ -13,7 +15,8 @@ namespace PritaVo.Tests
     /// <summary>
     /// Builds a test's game scene as the game holds it: the injector first, the audio library, the
     /// player's camera (PlayerMouse) ten units in front of the cube, and the cube (CubeController
-    /// with its six actions) that holds the test's own parts. Each rig starts from an emptied world.
+    /// with its six actions) under its root, holding the test's own parts. A new rig empties the
+    /// world, so that a test can make its prefabs before it builds.
     /// </summary>
     public sealed class Rig
     {
@@ -27,43 +30,64 @@ namespace PritaVo.Tests
         public PlayerMouse Mouse { get; private set; }
         public CubeController Cube { get; private set; }
         public AudioLibrary Audio { get; private set; }
+        public UnityEngine.SceneManagement.Scene Scene { get; private set; }
+
+        public Rig()
+        {
+            Host.Reset();
+        }
 
         public static Rig Load(Action<Rig> build)
         {
-            Host.Reset();
-            var rig = new Rig();
-            Host.LoadScene(() =>
+            return new Rig().Build(build);
+        }
+
+        /// <summary>
+        /// Loads the game scene, after an environment scene when one is given, and runs a frame.
+        /// </summary>
+        public Rig Build(Action<Rig> build, Action environment = null)
+        {
+            if (environment != null)
+            {
+                Host.LoadScene(() =>
+                {
+                    new GameObject("Injector", typeof(SceneInjector));
+                    environment();
+                });
+            }
+            Scene = Host.LoadScene(() =>
             {
                 new GameObject("Injector", typeof(SceneInjector));
                 var audio = new GameObject("Audio", typeof(AudioSource), typeof(AudioLibrary));
-                rig.Audio = audio.GetComponent<AudioLibrary>();
+                Audio = audio.GetComponent<AudioLibrary>();
                 var sound = audio.GetComponent<AudioSource>();
-                rig.Audio.metalClick = rig.Audio.puckClick = rig.Audio.puckPlaceClick = rig.Audio.figureMove = sound;
+                Audio.metalClick = Audio.puckClick = Audio.puckPlaceClick = Audio.figureMove = sound;
                 var camera = new GameObject("Camera", typeof(PlayerMouse));
                 camera.transform.position = new Vector3(0f, 0f, -10f);
-                rig.Camera = camera.GetComponent<Camera>();
-                rig.Mouse = camera.GetComponent<PlayerMouse>();
+                Camera = camera.GetComponent<Camera>();
+                Mouse = camera.GetComponent<PlayerMouse>();
                 var cube = new GameObject("Cube", typeof(AudioSource), typeof(CubeController));
-                rig.Cube = Host.Set(cube.GetComponent<CubeController>(), new
+                cube.transform.SetParent(new GameObject("Cube Root").transform, false);
+                Cube = Host.Set(cube.GetComponent<CubeController>(), new
                 {
-                    rotateUpAction = InputActionReference.Create(rig.Up),
-                    rotateDownAction = InputActionReference.Create(rig.Down),
-                    rotateRightAction = InputActionReference.Create(rig.Right),
-                    rotateLeftAction = InputActionReference.Create(rig.Left),
-                    rotateClockwiseAction = InputActionReference.Create(rig.Clockwise),
-                    rotateCounterClockwiseAction = InputActionReference.Create(rig.CounterClockwise),
+                    rotateUpAction = InputActionReference.Create(Up),
+                    rotateDownAction = InputActionReference.Create(Down),
+                    rotateRightAction = InputActionReference.Create(Right),
+                    rotateLeftAction = InputActionReference.Create(Left),
+                    rotateClockwiseAction = InputActionReference.Create(Clockwise),
+                    rotateCounterClockwiseAction = InputActionReference.Create(CounterClockwise),
                     audioSource = cube.GetComponent<AudioSource>()
                 });
-                build(rig);
+                build(this);
             });
             Host.Frame();
-            return rig;
+            return this;
         }
 
         /// <summary>
         /// A new object under parent (the cube when null) at a local position, with components.
         /// </summary>
-        public GameObject Make(string name, Vector3 position, Transform parent, params Type[] components)
+        public GameObject Make(string name, Vector3 position, Transform parent = null, params Type[] components)
         {
             var gameObject = new GameObject(name, components);
             gameObject.transform.SetParent(parent ? parent : Cube.transform, false);
@@ -75,6 +99,33 @@ namespace PritaVo.Tests
         {
             var component = Make(typeof(T).Name, Vector3.zero, parent, typeof(T)).GetComponent<T>();
             return fields == null ? component : Host.Set(component, fields);
+        }
+
+        /// <summary>
+        /// A clock at a time, shown on an analog face.
+        /// </summary>
+        public Clock Clock(int hours = 0, int minutes = 0, bool is24Hour = true)
+        {
+            var face = Add<AnalogClock>();
+            Host.Set(face, new
+            {
+                hourHand = Make("Hours", Vector3.zero, face.transform).transform,
+                minuteHand = Make("Minutes", Vector3.zero, face.transform).transform
+            });
+            return Add<Clock>(new { display = face, time = new SimpleTime(hours, minutes), is24Hour });
+        }
+
+        /// <summary>
+        /// A button on the cube's front face, at x, that the mouse can press.
+        /// </summary>
+        public ButtonInteractable Button(float x, float cooldown = 0.2f)
+        {
+            var button = Make("Button", new Vector3(x, 0f, -0.5f), null, typeof(BoxCollider), typeof(AudioSource),
+                typeof(ButtonInteractable));
+            button.GetComponent<BoxCollider>().size = new Vector3(0.2f, 0.2f, 0.2f);
+            var interactable = button.GetComponent<ButtonInteractable>();
+            interactable.audioSource = button.GetComponent<AudioSource>();
+            return Host.Set(interactable, new { cooldown, pressedPosition = new Vector3(x, 0f, -0.45f) });
         }
 
         /// <summary>

@@ -75,7 +75,8 @@ namespace UnityEngine
         /// Sets serialized fields by name, as a scene file does, from the properties of an
         /// anonymous object. A value that does not fit its field is converted: a sequence into an
         /// array or List, a number into the field's number type, an anonymous object into the
-        /// field's (even private) serializable struct or class.
+        /// field's (even private) serializable struct or class, whose unset arrays and lists start
+        /// empty.
         /// </summary>
         public static T Set<T>(T target, object fields)
         {
@@ -111,7 +112,9 @@ namespace UnityEngine
                 return array;
             }
             if (value is IConvertible && type.IsPrimitive) return System.Convert.ChangeType(value, type);
-            return Set(Activator.CreateInstance(type, true), value);
+            var instance = Activator.CreateInstance(type, true);
+            Engine.FillEmptyCollections(instance);
+            return Set(instance, value);
         }
 
         /// <summary>
