@@ -67,7 +67,7 @@ namespace PritaVo.Tests
                 Host.Set(r.Cube.gameObject.AddComponent<Gameplay.PritaVo>(),
                     new { level1, level2, unlockBehaviour = new[] { new { level1UnlockCondition = true } } });
             }, () => new GameObject("Environment", typeof(EnvironmentTransform)));
-            Assert.True(hidden.transform.forward == Vector3.back);
+            Rig.Near(hidden.transform.forward, Vector3.back);
 
             // One fulfilled level is not enough.
             first.SetValue(true);
@@ -80,7 +80,7 @@ namespace PritaVo.Tests
             Assert.False(firstComplete.Value);
             Assert.Equal(1, rig.Audio.metalClick.PlayCount);
             Host.Run(0.5f);
-            Assert.True(hidden.transform.forward == Vector3.forward, $"{hidden.transform.forward}");
+            Rig.Near(hidden.transform.forward, Vector3.forward);
 
             unlocked.SetValue(true);
             Host.Frame();

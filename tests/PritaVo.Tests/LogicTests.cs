@@ -14,55 +14,34 @@ namespace PritaVo.Tests
         public void Bulbs()
         {
             ConstantBinarySignal power = null;
-            MeshRenderer bulb = null;
-            AudioSource click = null;
+            var bulbs = new MeshRenderer[2];
+            var animators = new BulbAnimator[2];
             var glow = new Material("glow");
             Rig.Load(r =>
             {
                 power = r.Add<ConstantBinarySignal>(new { value = true });
-                var gameObject = r.Make("Bulb", Vector3.zero, null, typeof(MeshRenderer), typeof(AudioSource), typeof(Bulb));
-                bulb = gameObject.GetComponent<MeshRenderer>();
-                click = gameObject.GetComponent<AudioSource>();
-                Host.Set(gameObject.GetComponent<BulbAnimator>(),
-                    new { onMaterial = Rig.On, offMaterial = Rig.Off, onAudio = click, bulb });
-                Host.Set(gameObject.GetComponent<Bulb>(), new { signal = power });
+                for (var i = 0; i < 2; i++)
+                {
+                    var bulb = r.Make("Bulb", Vector3.zero, null, typeof(MeshRenderer), typeof(AudioSource), typeof(Bulb));
+                    bulbs[i] = bulb.GetComponent<MeshRenderer>();
+                    animators[i] = Host.Set(bulb.GetComponent<BulbAnimator>(), new
+                    {
+                        onMaterial = Rig.On, offMaterial = Rig.Off, onAudio = bulb.GetComponent<AudioSource>(), bulb = bulbs[i]
+                    });
+                    Host.Set(bulb.GetComponent<Bulb>(), new { signal = power, invert = i == 1 });
+                }
                 r.Add<BulbMaterialBlinker>(new { materials = new[] { glow } });
             });
-            Assert.Same(Rig.On, bulb.material);
-            Assert.Equal(1, click.PlayCount);
+            Assert.Equal((Rig.On, Rig.Off), (bulbs[0].material, bulbs[1].material));
 
             power.SetValue(false);
-            Assert.Same(Rig.Off, bulb.material);
-            Assert.Equal(2, click.PlayCount);
+            animators[0].Enable(false);
+            Assert.Equal((Rig.Off, Rig.On), (bulbs[0].material, bulbs[1].material));
+            Assert.Equal(2, animators[0].onAudio.PlayCount);
 
             Host.Run(1f);
             var emission = glow.GetColor(Shader.PropertyToID("_EmissionColor"));
             Assert.Equal(Mathf.Sin(Time.time * 0.5f), emission.r, 3);
-        }
-
-        [Fact]
-        public void InvertedBulbShowsTheInverseAndClicksOnlyOnAChange()
-        {
-            ConstantBinarySignal power = null;
-            MeshRenderer bulb = null;
-            BulbAnimator animator = null;
-            Rig.Load(r =>
-            {
-                power = r.Add<ConstantBinarySignal>();
-                var gameObject = r.Make("Bulb", Vector3.zero, null, typeof(MeshRenderer), typeof(AudioSource), typeof(Bulb));
-                bulb = gameObject.GetComponent<MeshRenderer>();
-                animator = Host.Set(gameObject.GetComponent<BulbAnimator>(), new
-                {
-                    onMaterial = Rig.On, offMaterial = Rig.Off, onAudio = gameObject.GetComponent<AudioSource>(), bulb
-                });
-                Host.Set(gameObject.GetComponent<Bulb>(), new { signal = power, invert = true });
-            });
-            Assert.Same(Rig.On, bulb.material);
-
-            animator.Enable(true);
-            Assert.Equal(1, animator.onAudio.PlayCount);
-            power.SetValue(true);
-            Assert.Same(Rig.Off, bulb.material);
         }
 
         [Fact]

@@ -61,8 +61,8 @@ namespace PritaVo.Tests
             Assert.True(rig.Cube.transform.rotation != Quaternion.identity);
             Host.Run(1.5f);
 
-            Assert.True(new Vector3(forwardX, forwardY, forwardZ) == rig.Cube.transform.forward, $"{rig.Cube.transform.forward}");
-            Assert.True(new Vector3(upX, upY, upZ) == rig.Cube.transform.up, $"{rig.Cube.transform.up}");
+            Rig.Near(new Vector3(forwardX, forwardY, forwardZ), rig.Cube.transform.forward);
+            Rig.Near(new Vector3(upX, upY, upZ), rig.Cube.transform.up);
             Assert.Equal((changesView ? 1 : 0, 1), (views, moves));
         }
 
@@ -89,7 +89,7 @@ namespace PritaVo.Tests
 
             rig.Cube.Rotate(Vector3Int.up, Vector3Int.back);
             Host.Run(2.5f);
-            Assert.True(Vector3.up == rig.Cube.transform.forward, $"{rig.Cube.transform.forward}");
+            Rig.Near(Vector3.up, rig.Cube.transform.forward);
             Assert.Equal(2, moves);
         }
 

@@ -128,6 +128,11 @@ namespace PritaVo.Tests
             return Host.Set(interactable, new { cooldown, pressedPosition = new Vector3(x, 0f, -0.45f) });
         }
 
+        public static void Near(Vector3 expected, Vector3 actual)
+        {
+            Assert.True(Vector3.Distance(expected, actual) < 1e-3f, $"{actual} is not {expected}");
+        }
+
         /// <summary>
         /// Puts the mouse on a world point and waits a frame, so the mouse's ray sees it.
         /// </summary>

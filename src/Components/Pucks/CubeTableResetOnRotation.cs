@@ -45,6 +45,9 @@ namespace PritaVo.Components.Pucks
                     puck.Pile.Add(puck);
                 }
             }
+            // Clears the hand and raises the ecosystem's change, so the puck signals see the emptied
+            // table after a roll too.
+            table.Ecosystem.OnPuckSlotClicked(null);
         }
     }
 }
