@@ -16,6 +16,5 @@ namespace UnityEngine
             }
         }
 
-        public bool isActiveAndEnabled => _enabled && gameObject.IsLive;
     }
 }

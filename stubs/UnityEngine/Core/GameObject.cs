@@ -10,10 +10,6 @@ namespace UnityEngine
         internal SceneData SceneData;
         private bool _activeSelf = true;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -30,8 +26,6 @@ namespace UnityEngine
         }
 
         public Transform transform { get; }
-
-        public GameObject gameObject => this;
 
         public bool activeSelf => _activeSelf;
 

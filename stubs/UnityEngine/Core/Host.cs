@@ -29,9 +29,9 @@ namespace UnityEngine
         /// Loads a scene now: the objects the builder creates go into it, and when it returns its
         /// active objects wake (Awake, OnEnable) in creation order.
         /// </summary>
-        public static Scene LoadScene(Action builder, string name = "Scene", int buildIndex = -1)
+        public static Scene LoadScene(Action builder, int buildIndex = -1)
         {
-            var scene = new SceneData { Name = name, BuildIndex = buildIndex, Loaded = true };
+            var scene = new SceneData { BuildIndex = buildIndex, Loaded = true };
             Engine.Scenes.Add(scene);
             var outer = Engine.Loading;
             Engine.Loading = scene;

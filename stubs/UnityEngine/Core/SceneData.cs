@@ -3,7 +3,6 @@ namespace UnityEngine
 {
     internal sealed class SceneData
     {
-        internal string Name;
         internal int BuildIndex;
         internal bool Loaded;
         internal bool Woken;

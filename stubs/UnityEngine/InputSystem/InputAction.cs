@@ -17,17 +17,11 @@ namespace UnityEngine.InputSystem
 
         internal void Perform()
         {
-            performed?.Invoke(new CallbackContext(this));
+            performed?.Invoke(new CallbackContext());
         }
 
         public readonly struct CallbackContext
         {
-            internal CallbackContext(InputAction action)
-            {
-                this.action = action;
-            }
-
-            public InputAction action { get; }
         }
     }
 }

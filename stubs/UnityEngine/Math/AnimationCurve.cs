@@ -3,17 +3,17 @@ namespace UnityEngine
 {
     public class AnimationCurve
     {
-        private readonly float timeStart;
-        private readonly float valueStart;
-        private readonly float timeEnd;
-        private readonly float valueEnd;
+        private readonly float _timeStart;
+        private readonly float _valueStart;
+        private readonly float _timeEnd;
+        private readonly float _valueEnd;
 
         private AnimationCurve(float timeStart, float valueStart, float timeEnd, float valueEnd)
         {
-            this.timeStart = timeStart;
-            this.valueStart = valueStart;
-            this.timeEnd = timeEnd;
-            this.valueEnd = valueEnd;
+            _timeStart = timeStart;
+            _valueStart = valueStart;
+            _timeEnd = timeEnd;
+            _valueEnd = valueEnd;
         }
 
         /// <summary>Two keys with flat tangents: smoothstep between them, constant outside.</summary>
@@ -24,17 +24,17 @@ namespace UnityEngine
 
         public float Evaluate(float time)
         {
-            if (time <= timeStart)
+            if (time <= _timeStart)
             {
-                return valueStart;
+                return _valueStart;
             }
-            if (time >= timeEnd)
+            if (time >= _timeEnd)
             {
-                return valueEnd;
+                return _valueEnd;
             }
-            float u = (time - timeStart) / (timeEnd - timeStart);
+            float u = (time - _timeStart) / (_timeEnd - _timeStart);
             float s = u * u * (3f - 2f * u);
-            return valueStart + (valueEnd - valueStart) * s;
+            return _valueStart + (_valueEnd - _valueStart) * s;
         }
     }
 }

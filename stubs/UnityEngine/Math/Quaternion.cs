@@ -42,8 +42,6 @@ namespace UnityEngine
 
         public static Quaternion Euler(Vector3 euler) => Euler(euler.x, euler.y, euler.z);
 
-        public static Quaternion LookRotation(Vector3 forward) => LookRotation(forward, Vector3.up);
-
         /// <summary>Rotation whose +Z points along forward and whose +Y is as close to upwards as possible.</summary>
         public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
         {
@@ -131,30 +129,6 @@ namespace UnityEngine
         }
 
         public static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
-
-        /// <summary>Angle in degrees of the rotation that takes a to b.</summary>
-        public static float Angle(Quaternion a, Quaternion b)
-        {
-            double dot = Math.Abs((double)a.x * b.x + (double)a.y * b.y + (double)a.z * b.z + (double)a.w * b.w);
-            if (dot > 0.999999)
-            {
-                return 0f;
-            }
-            return (float)(Math.Acos(Math.Min(dot, 1.0)) * 2.0 * (180.0 / Math.PI));
-        }
-
-        public Quaternion normalized
-        {
-            get
-            {
-                double len = Math.Sqrt((double)x * x + (double)y * y + (double)z * z + (double)w * w);
-                if (len < 1e-20)
-                {
-                    return identity;
-                }
-                return new Quaternion((float)(x / len), (float)(y / len), (float)(z / len), (float)(w / len));
-            }
-        }
 
         /// <summary>Euler angles (degrees, each in [0, 360)) such that Euler(eulerAngles) gives this rotation.</summary>
         public Vector3 eulerAngles

@@ -1,18 +1,12 @@
-// Stand-in for Unity's UnityEngine.Random: seedable random numbers, backed by one System.Random.
+// Stand-in for Unity's UnityEngine.Random: random numbers, backed by one System.Random.
 namespace UnityEngine
 {
     public static class Random
     {
-        private static System.Random generator = new System.Random();
-
-        /// <summary>Restarts the sequence from the given seed.</summary>
-        public static void InitState(int seed)
-        {
-            generator = new System.Random(seed);
-        }
+        private static readonly System.Random Generator = new System.Random();
 
         /// <summary>A float in [0, 1], both ends included.</summary>
-        public static float value => (float)(generator.Next() / (double)(int.MaxValue - 1));
+        public static float value => (float)(Generator.Next() / (double)(int.MaxValue - 1));
 
         /// <summary>An int in [min, max) (max excluded); min when max &lt;= min.</summary>
         public static int Range(int min, int max)
@@ -21,7 +15,7 @@ namespace UnityEngine
             {
                 return min;
             }
-            return generator.Next(min, max);
+            return Generator.Next(min, max);
         }
 
         /// <summary>A float in [min, max], both ends included.</summary>

@@ -3,23 +3,17 @@ namespace UnityEngine
 {
     public struct Ray
     {
-        private Vector3 unitDirection;
+        private Vector3 _direction;
 
         public Ray(Vector3 origin, Vector3 direction)
         {
             this.origin = origin;
-            unitDirection = direction.normalized;
+            _direction = direction.normalized;
         }
 
-        public Vector3 origin { get; set; }
+        public Vector3 origin { get; }
 
-        /// <summary>Always unit length (normalized on assignment).</summary>
-        public Vector3 direction
-        {
-            get => unitDirection;
-            set => unitDirection = value.normalized;
-        }
-
-        public Vector3 GetPoint(float distance) => origin + unitDirection * distance;
+        /// <summary>Always unit length.</summary>
+        public Vector3 direction => _direction;
     }
 }

@@ -35,24 +35,10 @@ namespace UnityEngine
 
         public float sqrMagnitude => x * x + y * y + z * z;
         public float magnitude => MathF.Sqrt(x * x + y * y + z * z);
-        public Vector3 normalized => Normalize(this);
-
-        /// <summary>Unit vector along v, or zero when v is (nearly) zero.</summary>
-        public static Vector3 Normalize(Vector3 v)
-        {
-            float mag = v.magnitude;
-            return mag > 1e-5f ? v / mag : zero;
-        }
+        /// <summary>Unit vector along this one, or zero when it is (nearly) zero.</summary>
+        public Vector3 normalized => magnitude > 1e-5f ? this / magnitude : zero;
 
         public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
-
-        public static Vector3 Cross(Vector3 a, Vector3 b)
-        {
-            return new Vector3(
-                a.y * b.z - a.z * b.y,
-                a.z * b.x - a.x * b.z,
-                a.x * b.y - a.y * b.x);
-        }
 
         public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
 
@@ -63,20 +49,6 @@ namespace UnityEngine
         {
             t = Mathf.Clamp01(t);
             return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
-        }
-
-        public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
-
-        /// <summary>Unsigned angle in degrees between a and b (0 if either is zero).</summary>
-        public static float Angle(Vector3 a, Vector3 b)
-        {
-            float denominator = MathF.Sqrt(a.sqrMagnitude * b.sqrMagnitude);
-            if (denominator < 1e-15f)
-            {
-                return 0f;
-            }
-            float cos = Mathf.Clamp(Dot(a, b) / denominator, -1f, 1f);
-            return MathF.Acos(cos) * Mathf.Rad2Deg;
         }
 
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);

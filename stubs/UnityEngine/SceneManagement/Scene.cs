@@ -14,10 +14,6 @@ namespace UnityEngine.SceneManagement
 
         internal SceneData Data => _data;
 
-        public string name => _data?.Name;
-
-        public int buildIndex => _data?.BuildIndex ?? -1;
-
         public bool isLoaded => _data is { Loaded: true };
 
         public GameObject[] GetRootGameObjects()

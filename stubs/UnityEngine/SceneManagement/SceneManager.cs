@@ -10,7 +10,7 @@ namespace UnityEngine.SceneManagement
             {
                 foreach (var scene in Engine.Scenes.ToArray()) UnloadSceneAsync(new Scene(scene));
             }
-            Host.LoadScene(Host.BuildSettings[sceneBuildIndex], $"Scene {sceneBuildIndex}", sceneBuildIndex);
+            Host.LoadScene(Host.BuildSettings[sceneBuildIndex], sceneBuildIndex);
             return new AsyncOperation { isDone = true };
         }
 
