@@ -204,16 +204,7 @@ namespace UnityEngine
         {
             var source = original as GameObject ?? ((Component)(object)original).gameObject;
             var copies = new Dictionary<Object, Object>();
-            var scene = parent != null
-                ? parent.gameObject.SceneData
-                : Loading ?? source.SceneData ?? (Scenes.Count > 0 ? Scenes[^1] : null);
-            var copy = CopyHierarchy(source, copies, scene);
-            copy.transform.Attach(parent, false);
-            if (worldPose)
-            {
-                copy.transform.position = position;
-                copy.transform.rotation = rotation;
-            }
+            var copy = CopyHierarchy(source, copies);
             foreach (var (from, to) in copies)
             {
                 if (from is Transform || from is GameObject) continue;
@@ -223,16 +214,28 @@ namespace UnityEngine
                 }
                 if (from is Behaviour behaviour) ((Behaviour)to).enabled = behaviour.enabled;
             }
+            // Only now does the copy join a running scene: the parent's, or else the one loading.
+            copy.transform.Attach(parent, false);
+            if (parent == null)
+            {
+                var scene = Loading ?? source.SceneData ?? (Scenes.Count > 0 ? Scenes[^1] : null);
+                foreach (var part in copy.GetComponentsInChildren<Transform>(true)) part.gameObject.SceneData = scene;
+            }
+            if (worldPose)
+            {
+                copy.transform.position = position;
+                copy.transform.rotation = rotation;
+            }
             Refresh(copy, true);
             return (T)copies[original];
         }
 
-        private static GameObject CopyHierarchy(GameObject source, Dictionary<Object, Object> copies, SceneData scene)
+        private static GameObject CopyHierarchy(GameObject source, Dictionary<Object, Object> copies)
         {
             var copy = source.transform is RectTransform
                 ? new GameObject(source.name, typeof(RectTransform))
                 : new GameObject(source.name);
-            copy.SceneData = scene;
+            copy.SceneData = null;
             copy.SetActive(source.activeSelf);
             copies[source] = copy;
             copies[source.transform] = copy.transform;
@@ -246,7 +249,7 @@ namespace UnityEngine
             }
             foreach (var child in source.transform.Children)
             {
-                CopyHierarchy(child.gameObject, copies, scene).transform.Attach(copy.transform, false);
+                CopyHierarchy(child.gameObject, copies).transform.Attach(copy.transform, false);
             }
             return copy;
         }
