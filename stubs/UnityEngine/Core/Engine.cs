@@ -71,7 +71,7 @@ namespace UnityEngine
                 live = behaviour.gameObject.IsLive && !behaviour.Dying;
             }
             if (!live) behaviour.StopAllCoroutines();
-            var running = live && behaviour.Awoken && behaviour.enabled;
+            var running = live && behaviour.enabled;
             if (running == behaviour.OnEnableSent) return;
             behaviour.OnEnableSent = running;
             Send(behaviour, running ? "OnEnable" : "OnDisable");

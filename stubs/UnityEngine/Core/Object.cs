@@ -74,10 +74,7 @@ namespace UnityEngine
             if (!obj || obj.Dying) return;
             if (obj is GameObject gameObject)
             {
-                foreach (var component in gameObject.GetComponentsInChildren<Component>(true))
-                {
-                    component.Dying = true;
-                }
+                // A dying object is no longer live, so neither are its components.
                 foreach (var child in gameObject.GetComponentsInChildren<Transform>(true))
                 {
                     child.gameObject.Dying = true;
