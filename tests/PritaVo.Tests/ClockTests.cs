@@ -128,13 +128,13 @@ namespace PritaVo.Tests
                 minuteHand = r.Make("Minutes", Vector3.zero).transform;
                 var analog = r.Add<AnalogClock>(new { hourHand, minuteHand });
                 r.Add<Clock>(new { display = analog, time = new SimpleTime(15, 30) });
-                r.Add<Test>(new { displays = new Display<SimpleTime>[] { digital }, speed = 800f });
+                r.Add<Test>(new { displays = new Display<SimpleTime>[] { digital }, speed = 63050f });
             });
 
             Host.Run(1f);
 
-            // 800 game seconds a second make 0:13, ones digit first.
-            Assert.Equal(new[] { "023456", "023456", "01246", "46" }, segments.Select(Lit));
+            // 63050 game seconds a second make 17:48, tens digit first.
+            Assert.Equal(new[] { "46", "046", "1346", "0123456" }, segments.Select(Lit));
             Assert.Equal(105f, hourHand.localEulerAngles.y, 1);
             Assert.Equal(180f, minuteHand.localEulerAngles.y, 1);
         }

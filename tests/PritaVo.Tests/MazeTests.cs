@@ -61,7 +61,7 @@ namespace PritaVo.Tests
         public void Maze()
         {
             var rig = Build(3, "10000", Vector2Int.zero, NoWall);
-            rig.Click(_reset.transform.position);
+            rig.Click(_set.transform.position);
             Assert.Equal(new[] { 2 }, Closed());
 
             Host.Perform(rig.CounterClockwise);
@@ -103,9 +103,9 @@ namespace PritaVo.Tests
         public void ButtonsCloseAndOpenTheCellOfHourAndFirstTrueRow(int hour, string rows, int cell)
         {
             var rig = Build(hour, rows, Vector2Int.zero, NoWall);
-            rig.Click(_reset.transform.position);
-            Assert.Equal(cell < 0 ? new int[0] : new[] { cell }, Closed());
             rig.Click(_set.transform.position);
+            Assert.Equal(cell < 0 ? new int[0] : new[] { cell }, Closed());
+            rig.Click(_reset.transform.position);
             Assert.Empty(Closed());
         }
     }

@@ -69,6 +69,10 @@ namespace PritaVo.Tests
             rig.Hover(Face);
             Host.Run(1f);
             Rig.Near(Face, _a.transform.position);
+            // Off every collider, the plug keeps its place.
+            rig.Hover(new Vector3(5f, 5f, -0.5f));
+            Host.Run(1f);
+            Rig.Near(Face, _a.transform.position);
 
             rig.Hover(Edge);
             rig.Click(Edge);

@@ -122,6 +122,7 @@ namespace PritaVo.Tests
         public void FullSlotAndOtherKindsPileRefuseThePuck()
         {
             var rig = Build();
+            _piles[1].transform.localEulerAngles = new Vector3(-90f, 0f, 0f);
             Place(rig, 0, 0);
             var placed = _slots[0].TopPuck;
             var other = _piles[0].TopPuck;
@@ -137,6 +138,9 @@ namespace PritaVo.Tests
             Assert.Same(placed, _slots[0].TopPuck);
             Assert.Same(other, _piles[0].TopPuck);
             Assert.Same(_piles[1].transform, held.transform.parent);
+            // It hovers one unit above where its turned pile's next puck would sit.
+            Host.Run(1f);
+            Rig.Near(new Vector3(0f, 1.1f, 0f), held.transform.localPosition);
         }
 
         [Theory]

@@ -31,13 +31,11 @@ namespace PritaVo.Components.Displays
 
         public override void Set(SimpleTime value)
         {
-            // The first display takes the ones digit and the second the tens, e.g. 14 gives 4 and
-            // 1.
-            firstHourDigit.Set(value.Hours % 10);
-            secondHourDigit.Set(value.Hours / 10);
+            firstHourDigit.Set(value.Hours / 10);
+            secondHourDigit.Set(value.Hours % 10);
 
-            firstMinuteDigit.Set(value.Minutes % 10);
-            secondMinuteDigit.Set(value.Minutes / 10);
+            firstMinuteDigit.Set(value.Minutes / 10);
+            secondMinuteDigit.Set(value.Minutes % 10);
         }
     }
 }

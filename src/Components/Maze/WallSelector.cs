@@ -89,8 +89,7 @@ namespace PritaVo.Components.Maze
 
             if (index < 0 || index >= cells.Length) return;
 
-            // The set button opens the cell, removing the wall; reset closes it.
-            cells[index].OpenCell();
+            cells[index].CloseCell();
         }
 
         private void ResetWall()
@@ -104,7 +103,7 @@ namespace PritaVo.Components.Maze
 
             if (index < 0 || index >= cells.Length) return;
 
-            cells[index].CloseCell();
+            cells[index].OpenCell();
         }
     }
 }

@@ -204,14 +204,13 @@ namespace PritaVo.Components.Power
 
         private void RefreshTargetPosition()
         {
-            // Set before the checks so a miss still gives a target, moved off the surface by
-            // hoverOffset.
-            _targetWorldPosition = _playerMouse.Hit.point - transform.up * hoverOffset;
-
             // Cleared each frame so only a socket currently under the mouse can receive the plug.
             _socket = null;
 
+            // A miss keeps the last target; a hit moves it off the surface by hoverOffset.
             if (!_playerMouse.IsHit) return;
+            _targetWorldPosition = _playerMouse.Hit.point - transform.up * hoverOffset;
+
             if (!_playerMouse.Hit.collider.TryGetComponent(out PowerSocket socket)) return;
             // Occupied sockets are skipped, so a socket never takes two cables.
             if (socket.IsConnected) return;

@@ -35,10 +35,7 @@ namespace PritaVo.Components.Pucks
         }
 
         public override Puck? TopPuck => _pucks.Count == 0 ? null : _pucks.Peek();
-        /// <summary>
-        /// Drops by spacing per puck along up, while Add stacks along local up.
-        /// </summary>
-        public override Vector3 PuckLocalPosition => localPuckStart - transform.up * (puckSpacing * _pucks.Count);
+        public override Vector3 PuckLocalPosition => localPuckStart + Vector3.up * (puckSpacing * _pucks.Count);
         public override bool IsFull => false;
         
         public override bool CanAdd(Puck puck)
