@@ -16,14 +16,14 @@ namespace PritaVo.Components
         {
             if (!value)
             {
-                // The material getter returns an instance copy, so this equality check may never
-                // match, and the swap and sound would repeat.
-                if (bulb.material == offMaterial) return;
+                // The material getter returns an instance copy, so the check reads the shared
+                // material, which is the one assigned.
+                if (bulb.sharedMaterial == offMaterial) return;
                 bulb.material = offMaterial;
                 onAudio.Play();
                 return;
             }
-            if (bulb.material == onMaterial) return;
+            if (bulb.sharedMaterial == onMaterial) return;
             bulb.material = onMaterial;
             onAudio.Play();
         }

@@ -47,9 +47,8 @@ namespace PritaVo.Gameplay
         private void OnIncrement()
         {
             var clock = GetClock();
-            // An odd function value steps minutes by 5 and an even one steps hours by 1. A
-            // negative odd value gives -1 under C# %, so it falls to the hour branch.
-            if (functionSignal.Value % 2 == 1)
+            // An odd function value steps minutes by 5 and an even one steps hours by 1.
+            if (functionSignal.Value % 2 != 0)
             {
                 clock.CycleMinutes(5);
             }
@@ -62,7 +61,7 @@ namespace PritaVo.Gameplay
         private void OnDecrement()
         {
             var clock = GetClock();
-            if (functionSignal.Value % 2 == 1)
+            if (functionSignal.Value % 2 != 0)
             {
                 clock.CycleMinutes(-5);
             }
@@ -79,7 +78,7 @@ namespace PritaVo.Gameplay
         private Clock GetClock()
         {
             int index = functionSignal.Value;
-            index %= clocks.Count;
+            index = (index % clocks.Count + clocks.Count) % clocks.Count;
             return clocks[index];
         }
     }

@@ -47,6 +47,7 @@ namespace PritaVo.Player
                 // Release goes to the object that was pressed, even if the cursor has since moved
                 // off it.
                 _clickedInteractable?.Interact(false);
+                _clickedInteractable = null;
             }
         }
 

@@ -74,21 +74,34 @@ namespace PritaVo.Tests
         }
 
         [Fact]
-        public void ButtonsWithNoClockToPickFail()
+        public void ButtonsWithNoClockToPickFailAndANegativeFunctionWraps()
         {
             ButtonInteractable increment = null;
+            ButtonClockController controller = null;
+            Clock first = null, second = null;
             var rig = Rig.Load(r =>
             {
                 increment = r.Button(0.3f);
-                r.Add<ButtonClockController>(new
+                first = r.Clock();
+                second = r.Clock();
+                // -3 is odd and picks the second of two clocks.
+                var function = r.Add<RemapIntegerSignal>(new
                 {
-                    functionSignal = r.Add<CountBinaryToIntegerSignal>(),
+                    signal = r.Add<CountBinaryToIntegerSignal>(), map = new[] { new { from = 0, to = -3 } }
+                });
+                controller = r.Add<ButtonClockController>(new
+                {
+                    functionSignal = function,
                     incrementButton = increment,
                     decrementButton = r.Button(-0.3f)
                 });
             });
 
             Assert.Throws<DivideByZeroException>(() => rig.Click(increment.transform.position));
+            controller.AddClock(first);
+            controller.AddClock(second);
+            rig.Click(increment.transform.position);
+            Assert.Equal((new SimpleTime(0, 0), new SimpleTime(0, 5)), (first.Time, second.Time));
         }
 
         private static string Lit(MeshRenderer[] segments)

@@ -117,17 +117,33 @@ namespace PritaVo.Tests
             Assert.Equal(start, button.transform.localPosition);
         }
 
+        private class Recorder : MonoBehaviour, IInteractable
+        {
+            public readonly List<bool> Calls = new();
+
+            public void Interact(bool buttonDown) => Calls.Add(buttonDown);
+        }
+
         [Fact]
         public void PressOnAColliderWithoutInteractableRaisesNullAndOnNothingRaisesNone()
         {
-            var rig = Rig.Load(r => r.Make("Wall", new Vector3(0f, 0f, -0.5f), null, typeof(BoxCollider)));
+            Recorder recorder = null;
+            var rig = Rig.Load(r =>
+            {
+                r.Make("Wall", new Vector3(0f, 0f, -0.5f), null, typeof(BoxCollider));
+                recorder = r.Make("Target", new Vector3(1f, 0f, -0.5f), null, typeof(BoxCollider), typeof(Recorder))
+                    .GetComponent<Recorder>();
+            });
             var interacted = new List<IInteractable>();
             rig.Mouse.OnInteract += interacted.Add;
 
-            rig.Click(Vector3.zero);
+            rig.Click(Vector3.right);
+            // A later click on nothing releases nothing again.
             rig.Click(new Vector3(3f, 0f, 0f));
+            rig.Click(Vector3.zero);
 
-            Assert.Equal(new IInteractable[] { null }, interacted);
+            Assert.Equal(new IInteractable[] { recorder, null }, interacted);
+            Assert.Equal(new[] { true, false }, recorder.Calls);
         }
 
         [Fact]

@@ -131,6 +131,14 @@ namespace PritaVo.Tests
             rig.Click(_a.transform.position);
             Assert.False(_socket.IsConnected);
             Assert.False(_socket.Value);
+
+            // Picked up again while it still slides into the socket, it follows the mouse.
+            rig.Hover(Edge);
+            rig.Click(Edge);
+            rig.Click(_a.transform.position);
+            rig.Hover(Face);
+            Host.Run(1f);
+            Rig.Near(Face, _a.transform.position);
         }
     }
 }

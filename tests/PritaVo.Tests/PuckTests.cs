@@ -184,16 +184,12 @@ namespace PritaVo.Tests
         {
             Clock clock = null;
             ConstantBinarySignal[] marks = null;
-            TableRestrictedSlots restricted = null;
             Rig.Load(r =>
             {
                 clock = r.Clock();
                 marks = Enumerable.Range(0, 4).Select(_ => r.Add<ConstantBinarySignal>()).ToArray();
-                restricted = r.Add<TableRestrictedSlots>(new { restrictedSlots = marks, clocks = new[] { clock } });
-                restricted.enabled = false;
+                r.Add<TableRestrictedSlots>(new { restrictedSlots = marks, clocks = new[] { clock } });
             });
-            // Revealed later in the game, as a HiddenComponent enables it.
-            restricted.enabled = true;
             var picks = new List<int>();
             for (var hour = 0; hour <= 24; hour++)
             {

@@ -135,6 +135,9 @@ namespace PritaVo.Components.Power
 
         public void OnDragStart()
         {
+            // A plug still sliding into a socket stops there, so only the mouse moves it.
+            if (_routine != null) StopCoroutine(_routine);
+
             // Unplugs only if the socket is still fed by this cable's source.
             if (_socket && _socket.Connector == source)
             {

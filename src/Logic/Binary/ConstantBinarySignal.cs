@@ -17,6 +17,7 @@ namespace PritaVo.Logic.Binary
 
         public void SetValue(bool v)
         {
+            value = v;
             Set(v);
         }
     }
