@@ -25,11 +25,11 @@ namespace PritaVo
             // 800 and deltaTime 0.1 add 80, giving 1 step and 20 left over.
             _time += Time.deltaTime * speed;
 
-            int hour = (int)_time / 60;
+            int minutes = (int)_time / 60;
             // Keep only the remainder so the next frames carry it forward.
             _time %= 60f;
             
-            _sTime.AddMinutes(hour);
+            _sTime.AddMinutes(minutes);
             
             foreach (var display in displays)
             {

@@ -115,15 +115,15 @@ namespace PritaVo.Logic.Binary
                 columns.Add(new List<PuckSlot>());
             }
 
-            var f = 0;
+            var columnIndex = 0;
             foreach (var slot in table.Slots)
             {
-                columns[f].Add(slot);
+                columns[columnIndex].Add(slot);
                 
-                f++;
-                if (f == table.Size.x)
+                columnIndex++;
+                if (columnIndex == table.Size.x)
                 {
-                    f = 0;
+                    columnIndex = 0;
                 }
             }
 
